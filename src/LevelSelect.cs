@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LevelSelect : MonoBehaviour 
+{
+	public static LevelSelect instance;
+
+	public void Init()
+	{
+		instance = this;
+	}
+}
