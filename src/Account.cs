@@ -126,7 +126,7 @@ public class Account : MonoBehaviour
 
 	public void DecreaseHardCurrency(int Amount)
 	{
-		HardCurrency += Amount;
+		HardCurrency -= Amount;
 		SoundManager.instance.PlayBuySound();
 	}
 
@@ -137,7 +137,7 @@ public class Account : MonoBehaviour
 
 	public void DecreaseSoftCurrency(int Amount)
 	{
-		SoftCurrency += Amount;
+		SoftCurrency -= Amount;
 		SoundManager.instance.PlayBuySound();
 	}
 

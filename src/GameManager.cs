@@ -29,6 +29,7 @@ public class GameManager : MonoBehaviour
 		GameIsTutorial = true;
 		Menu_Manager.instance.HideMenu();
 		LevelManager.instance.SetTutorial();
+		Tutorial.instance.ResetTutorial();
 		player.SetData();
 		GameStarted = true;
 	}

@@ -38,6 +38,8 @@ public class Tutorial : MonoBehaviour {
         cantLockon = true;
         cover.Jumpable = false;
         Exit.SetActive(false);
+        tutorialState = 0;
+        deathCounter = 0;
     }
 
     public void EnemyKilled()

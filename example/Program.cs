@@ -1,0 +1,24 @@
+// The start: loads the scene (or, with "testroom", the test scene) and plays commands read from standard
+// input, one a line, until the input ends or the game quits.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        bool quit = false;
+        Application.quitting += () => quit = true;
+        Scene.Build(args.Length > 0 && args[0] == "testroom");
+        string line;
+        while (!quit && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            Commands.Run(line);
+        }
+    }
+}
