@@ -130,7 +130,7 @@ public static class Commands
         var image = t.GetComponent<Image>();
         var slider = t.GetComponent<Slider>();
         if (text != null) line += " \"" + text.text + "\"";
-        if (image != null) line += " [" + (image.sprite == null ? "" : image.sprite.name) + (image.color.Equals(Color.white) ? "" : " " + image.color) + (image.enabled ? "" : " off") + "]";
+        if (image != null) line += " [" + (image.sprite == null ? "" : image.sprite.name) + (image.color.Equals(Color.white) ? "" : string.Format(CultureInfo.InvariantCulture, " rgba({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", image.color.r, image.color.g, image.color.b, image.color.a)) + (image.enabled ? "" : " off") + "]";
         if (slider != null) line += " = " + slider.value.ToString("0.0", CultureInfo.InvariantCulture);
         Console.WriteLine(line);
         for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1);

@@ -211,7 +211,7 @@ public static class Scene
                 spawn.radarLevel = r % 2;
                 var exit = Trigger("Exit" + (v + 1), room.transform, new Vector3(6 * v - 6, 0, 30), new Vector3(3, 3, 2));
                 room.Variations.Add(new Room.Variation { PlayerSpawn = spawn.transform, Exit = exit.transform });
-                var cover = Trigger("Cover" + (v + 1), room.transform, new Vector3(6 * v - 6, 0, 8), new Vector3(4, 2, 2)).gameObject.AddComponent<Cover>();
+                var cover = Trigger("Cover" + (v + 1), room.transform, new Vector3(6 * v - 6, 0, 8), new Vector3(4, 2, 1.2f)).gameObject.AddComponent<Cover>();
                 cover.Jumpable = v == 1;
             }
             Vector3[] guards = { new Vector3(-4, 0, 15), new Vector3(4, 0, 15), new Vector3(0, 0, 24) };
@@ -238,7 +238,7 @@ public static class Scene
         for (int i = 0; i < steps.Length; i++)
             Trigger("TutorialTrigger" + (i + 1), tutorialRoom.transform, new Vector3(0, 0, steps[i]), new Vector3(10, 2, 1)).gameObject.AddComponent<TutorialTrigger>();
         var tutorial = tutorialRoom.gameObject.AddComponent<Tutorial>();
-        tutorial.cover = Trigger("TutorialCover", tutorialRoom.transform, new Vector3(0, 0, 18), new Vector3(4, 2, 2)).gameObject.AddComponent<Cover>();
+        tutorial.cover = Trigger("TutorialCover", tutorialRoom.transform, new Vector3(0, 0, 18), new Vector3(4, 2, 1.2f)).gameObject.AddComponent<Cover>();
         tutorial.Exit = door;
 
         var levels = Add<LevelManager>("LevelManager", managers);
