@@ -59,7 +59,7 @@ namespace UnityEngine
     /// <summary>Kept in the file named by PLAYERPREFS_FILE (else PlayerPrefs.txt), one "key TAB value" a line.</summary>
     public static class PlayerPrefs
     {
-        static string loadedFrom;
+        internal static string loadedFrom;
         static Dictionary<string, string> values;
 
         static Dictionary<string, string> Values()
