@@ -15,8 +15,9 @@ public static class Program
         string line;
         while (!quit && (line = Console.ReadLine()) != null)
         {
+            if (line.Contains("#")) line = line.Substring(0, line.IndexOf('#'));
             line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#")) continue;
+            if (line.Length == 0) continue;
             Console.WriteLine("> " + line);
             Commands.Run(line);
         }

@@ -400,21 +400,9 @@ public static class Scene
         mm.ShopHardCurrencyMenu = UI<Menu_Shop_HardCurrency>("ShopHardCurrencyMenu", canvas.transform, false).gameObject;
         mm.ShopHardCurrencyMenu.GetComponent<Menu_Shop_HardCurrency>().MM = mm;
 
-        var consumables = UI<Menu_Shop_Consumables>("ShopConsumablesMenu", canvas.transform, false);
-        mm.ShopConsumablesMenu = consumables.gameObject;
-        consumables.MM = mm;
-        for (int i = 1; i <= 13; i++)
-        {
-            Set(consumables, "Pack_" + i + "_RP_Price", 100 * i);
-            Set(consumables, "Pack_" + i + "_DI_Price", 40 * i);
-        }
-        consumables.BuyWithSoftOrHardCurrencyMenu = UI("ConsumablesPayment", consumables.transform, false);
-        consumables.SoftCurrencyPrice = Label("SoftCurrencyPrice", consumables.BuyWithSoftOrHardCurrencyMenu.transform);
-        consumables.HardCurrencyPrice = Label("HardCurrencyPrice", consumables.BuyWithSoftOrHardCurrencyMenu.transform);
-
-        var ammunition = UI<Menu_Shop_Ammunition>("ShopAmmunitionMenu", canvas.transform, false);
+        mm.ShopConsumablesMenu = Shop<Menu_Shop_Consumables>("ShopConsumablesMenu", "Consumables", canvas.transform, mm, 13, 100, 40).gameObject;
+        var ammunition = Shop<Menu_Shop_Ammunition>("ShopAmmunitionMenu", "Ammunition", canvas.transform, mm, 0, 0, 0);
         mm.ShopAmmunitionMenu = ammunition.gameObject;
-        ammunition.MM = mm;
         for (int i = 1; i <= 9; i++)
         {
             var pack = UI<AmmoPack>("AmmoPack" + i, ammunition.transform);
@@ -422,21 +410,7 @@ public static class Scene
             pack.HardPrice = Label("HardPrice", pack.transform);
             ammunition.ammoPacks.Add(pack);
         }
-        ammunition.BuyWithSoftOrHardCurrencyMenu = UI("AmmunitionPayment", ammunition.transform, false);
-        ammunition.SoftCurrencyPrice = Label("SoftCurrencyPrice", ammunition.BuyWithSoftOrHardCurrencyMenu.transform);
-        ammunition.HardCurrencyPrice = Label("HardCurrencyPrice", ammunition.BuyWithSoftOrHardCurrencyMenu.transform);
-
-        var packages = UI<Menu_Shop_Packages>("ShopPackages", canvas.transform, false);
-        mm.ShopPackages = packages.gameObject;
-        packages.MM = mm;
-        for (int i = 1; i <= 4; i++)
-        {
-            Set(packages, "Pack_" + i + "_RP_Price", 2000 * i);
-            Set(packages, "Pack_" + i + "_DI_Price", 700 * i);
-        }
-        packages.BuyWithSoftOrHardCurrencyMenu = UI("PackagesPayment", packages.transform, false);
-        packages.SoftCurrencyPrice = Label("SoftCurrencyPrice", packages.BuyWithSoftOrHardCurrencyMenu.transform);
-        packages.HardCurrencyPrice = Label("HardCurrencyPrice", packages.BuyWithSoftOrHardCurrencyMenu.transform);
+        mm.ShopPackages = Shop<Menu_Shop_Packages>("ShopPackages", "Packages", canvas.transform, mm, 4, 2000, 700).gameObject;
 
         var top = UI<Menu_TopBar>("TopBar", canvas.transform, false);
         mm.TopBar = top.gameObject;
@@ -455,6 +429,23 @@ public static class Scene
         popUp.SimplePopUpTextGO = UI("SimplePopUp", popUp.transform, false);
         popUp.SimplePopUpTextLabel = Label("Message", popUp.SimplePopUpTextGO.transform);
         mm.LoadingScreen = UI("LoadingScreen", canvas.transform, false);
+    }
+
+    /// <summary>A shop page with its pack prices (pack N costs N times the first) and its payment menu.</summary>
+    static T Shop<T>(string name, string payment, Transform canvas, Menu_Manager mm, int packs, int soft, int hard) where T : MonoBehaviour
+    {
+        var shop = UI<T>(name, canvas, false);
+        Set(shop, "MM", mm);
+        for (int i = 1; i <= packs; i++)
+        {
+            Set(shop, "Pack_" + i + "_RP_Price", soft * i);
+            Set(shop, "Pack_" + i + "_DI_Price", hard * i);
+        }
+        GameObject menu = UI(payment + "Payment", shop.transform, false);
+        Set(shop, "BuyWithSoftOrHardCurrencyMenu", menu);
+        Set(shop, "SoftCurrencyPrice", Label("SoftCurrencyPrice", menu.transform));
+        Set(shop, "HardCurrencyPrice", Label("HardCurrencyPrice", menu.transform));
+        return shop;
     }
 
     static Radar MakeRadar(string name, Transform parent)
