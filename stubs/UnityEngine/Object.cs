@@ -26,12 +26,6 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original)
-        {
-            Transform t = original is GameObject ? ((GameObject)original).transform : ((Component)original).transform;
-            return Instantiate(original, t.position, t.rotation);
-        }
-
         /// <summary>
         /// Clones the whole hierarchy with every component and serialized field; references into the
         /// original hierarchy point at the clone's own objects. Awake runs after all fields are set.
@@ -111,8 +105,6 @@ namespace UnityEngine
         internal bool m_Active = true;
         public string tag = "Untagged";
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -222,8 +214,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -232,7 +222,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             var co = new Coroutine(this, routine);

@@ -49,13 +49,6 @@ namespace UnityEngine
         public override Bounds bounds { get { return Bounds.Around(transform, center, size); } }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        public override Bounds bounds { get { return Bounds.Around(transform, center, Vector3.one * radius * 2); } }
-    }
-
     /// <summary>Moves freely but never below the floor at y = 0, where it is grounded.</summary>
     public class CharacterController : Collider
     {

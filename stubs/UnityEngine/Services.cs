@@ -7,7 +7,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { None, Escape }
 
     /// <summary>The host sets what the player does: keys pressed this frame, axes, touches.</summary>
     public static class Input
@@ -93,7 +93,6 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue) { string v = Get(key); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static float GetFloat(string key, float defaultValue) { string v = Get(key); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
         public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
@@ -143,19 +142,16 @@ namespace UnityEngine
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
-    /// <summary>Float, bool and trigger parameters; a trigger enters the state of its name.</summary>
+    /// <summary>Float and trigger parameters; a trigger enters the state of its name.</summary>
     public class Animator : Behaviour
     {
         [NonSerialized] Dictionary<string, float> floats = new Dictionary<string, float>();
-        [NonSerialized] Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [NonSerialized] public string state = "Idle";
 
         /// <summary>The controller the scene gives it: the behaviours attached to each state.</summary>
         public Dictionary<string, StateMachineBehaviour[]> behaviours = new Dictionary<string, StateMachineBehaviour[]>();
 
         public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0; }
-        public void SetBool(string name, bool value) { bools[name] = value; }
 
         public void SetTrigger(string name)
         {
