@@ -42,8 +42,14 @@ public static class Commands
 
     static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
-    /// <summary>The first object of that name in the scene, active or not.</summary>
-    public static GameObject Find(string name) { return Find(Scene.Root.transform, name); }
+    /// <summary>The first object of that name in the scene, active or not, else an active clone made in play.</summary>
+    public static GameObject Find(string name)
+    {
+        GameObject found = Find(Scene.Root.transform, name);
+        foreach (Transform t in Object.FindObjectsOfType(typeof(Transform)))
+            if (found == null && t.name == name) found = t.gameObject;
+        return found;
+    }
 
     static GameObject Find(Transform t, string name)
     {

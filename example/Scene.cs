@@ -2,7 +2,6 @@
 // game's own classes with every inspector field set. It is built inactive and then activated, so each
 // Awake runs after all fields are set, and Account (or TestRoom) last. Art and sounds are blank
 // placeholders named after their field.
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;

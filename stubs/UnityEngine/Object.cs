@@ -35,6 +35,7 @@ namespace UnityEngine
             GameObject source = original is GameObject ? (GameObject)original : ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject clone = Shell(source, null, map);
+            clone.name = source.name + "(Clone)";
             clone.m_Active = false;
             foreach (var pair in new List<KeyValuePair<object, object>>(map))
                 if (pair.Key is Component) Serialization.CopyFields(pair.Key, pair.Value, map);
@@ -338,15 +339,14 @@ namespace UnityEngine
     /// <summary>What Unity's serializer would copy or fill: public or [SerializeField] fields of serializable types.</summary>
     static class Serialization
     {
-        static IEnumerable<FieldInfo> Fields(Type type, bool all)
+        static IEnumerable<FieldInfo> Fields(Type type)
         {
             for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
                     bool engine = t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
-                    if ((all || engine) && !f.FieldType.IsPointer) { yield return f; continue; }
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType)) yield return f;
+                    if (engine || ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType))) yield return f;
                 }
         }
 
@@ -360,7 +360,7 @@ namespace UnityEngine
 
         public static void Fill(object target, int depth)
         {
-            foreach (FieldInfo f in Fields(target.GetType(), false))
+            foreach (FieldInfo f in Fields(target.GetType()))
             {
                 if (f.GetValue(target) != null) continue;
                 Type t = f.FieldType;
@@ -385,7 +385,7 @@ namespace UnityEngine
 
         public static void CopyFields(object source, object target, Dictionary<object, object> map)
         {
-            foreach (FieldInfo f in Fields(source.GetType(), false))
+            foreach (FieldInfo f in Fields(source.GetType()))
                 f.SetValue(target, Copy(f.GetValue(source), map));
         }
 
@@ -410,7 +410,7 @@ namespace UnityEngine
             }
             if (!t.IsDefined(typeof(SerializableAttribute), false)) return value;
             object copy = New(t);
-            foreach (FieldInfo f in Fields(t, t.Namespace != null && t.Namespace.StartsWith("UnityEngine")))
+            foreach (FieldInfo f in Fields(t))
                 f.SetValue(copy, Copy(f.GetValue(value), map));
             return copy;
         }
