@@ -68,6 +68,7 @@ public class Account : MonoBehaviour
 		if(FindObjectOfType(typeof(PopUpSystem)) as PopUpSystem)
 			(FindObjectOfType(typeof(PopUpSystem)) as PopUpSystem).Init();
 
+		HighestLevelUnlocked = LevelManager.instance.Campaign.Count;
 		for(int i = 0 ; i < LevelManager.instance.Campaign.Count ; i ++)
 		{
 			if(!LevelManager.instance.Campaign[i].Unlocked)

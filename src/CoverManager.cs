@@ -38,6 +38,9 @@ public class CoverManager : MonoBehaviour
 
 	public void RemoveCover(Cover cover)
 	{
+		if(cover != currentCover)
+			return;
+
 		currentCover = null;
 		GameManager.instance.player.ExitCover();
 	}

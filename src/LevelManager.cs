@@ -185,7 +185,10 @@ public class LevelManager : MonoBehaviour {
 
         if (!GameManager.instance.GameIsTutorial)
         {
-            Account.instance.CampaignLevel++;
+            if (Account.instance.CampaignLevel + 1 < Campaign.Count)
+            {
+                Account.instance.CampaignLevel++;
+            }
             Account.instance.SoftCurrency += campaignStats.Reward;
             Database.instance.SaveAmmo();
         }

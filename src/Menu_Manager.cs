@@ -132,7 +132,7 @@ public class Menu_Manager : MonoBehaviour {
 
 	public string ConvertToSortedString(int S)
     {
-        return S.ToString("C").Replace(".00", string.Empty).Replace(",", ".").Replace("$", string.Empty);
+        return S.ToString("N0", System.Globalization.CultureInfo.InvariantCulture).Replace(".00", string.Empty).Replace(",", ".").Replace("$", string.Empty);
     }
 
 }

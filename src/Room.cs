@@ -214,14 +214,15 @@ public class Room : MonoBehaviour {
 
     public void EnemyKilled(Enemy enemy) {
         float chance = enemy.myWeapon.DropChance;
-        if (UnityEngine.Random.Range(0, 100) <= chance) {
+        if (UnityEngine.Random.Range(0, 100) < chance) {
             GameObject loot = Instantiate(LevelManager.instance.LootPrefab, enemy.lootPoint.position, LevelManager.instance.LootPrefab.transform.rotation) as GameObject;
             loot.GetComponent<Loot>().SetLoot(enemy.myWeapon);
         }
 
         EnemiesInRoom--;
         UIManager.instance.UpdateEnemiesLeft(EnemiesInRoom, MaxEnemies);
-        UIManager.instance.currentRadar.EnemyKilled(enemy.radarIndex);
+        Radar radar = EnemySpawns[currentEnemies.IndexOf(enemy)].GetComponent<Waypoint>().radarLevel == 0 ? UIManager.instance.firstRadar : UIManager.instance.secondRadar;
+        radar.EnemyKilled(enemy.radarIndex);
 
         string weapon = GameManager.instance.player.myWeapon.Name;
 

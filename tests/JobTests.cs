@@ -116,6 +116,8 @@ public class JobTests : GameTest
     [Fact]
     public void Fight()
     {
+        // the guards stand on the upper floor's radar, the player's spawn on the first
+        foreach (Transform spawn in LevelManager.instance.Campaign[0].Rooms[0].myRoom.EnemySpawns) spawn.GetComponent<Waypoint>().radarLevel = 1;
         Play();
         Run("drag 0 100", "wait 2.4", "release");
         Enemy target = Player.targetEnemy;
@@ -129,7 +131,7 @@ public class JobTests : GameTest
         Shoot(2);
         Assert.True(target.Dead);
         Assert.Equal("2/3", Text("EnemiesLeft"));
-        Assert.Equal(Color.black, UIManager.instance.currentRadar.Blips[target.radarIndex].image.color);
+        Assert.Equal(Color.black, UIManager.instance.secondRadar.Blips[target.radarIndex].image.color);
         Assert.Equal(1, LevelManager.instance.campaignStats.FavoriteWeapon["Pistol"]);
         Assert.Equal("Death", target.animationCharacter.animator.state);
         Loot loot = UnityEngine.Object.FindObjectOfType(typeof(Loot)) as Loot;

@@ -91,11 +91,15 @@ public class RuleTests : GameTest
     [Fact]
     public void TheExitLeadsToTheNextRoomUntilTheLast()
     {
-        for (int i = 1; i <= 3; i++) LevelManager.instance.Campaign[i].Unlocked = true;
-        Run("click MainMenu ShowLevelSelectionMenu", "click Level4 ButtonClick", "click LevelSelectionMenu PlayGame", "wait 2");
+        // a save with every level open: level selection opens on the last
+        for (int i = 1; i < 24; i++) PlayerPrefs.SetInt("Campaign" + i + "Unlocked", 1);
+        Start();
         LevelManager levels = LevelManager.instance;
-        Assert.Equal(2, levels.currentCampaignLevel.Rooms.Count);
-        for (int room = 0; room < 2; room++)
+        Run("click MainMenu ShowLevelSelectionMenu");
+        Assert.Equal(23, Find("LevelSelectionMenu").GetComponent<Menu_LevelSelectionMenu>().SelectedButton);
+        Run("click LevelSelectionMenu PlayGame", "wait 2");
+        Assert.Equal(4, levels.currentCampaignLevel.Rooms.Count);
+        for (int room = 0; room < 4; room++)
         {
             Room current = levels.currentRoom;
             Assert.Equal(levels.currentCampaignLevel.Rooms[room].myRoom, current);
@@ -104,7 +108,7 @@ public class RuleTests : GameTest
             Assert.Single(new[] { "FirstRadar", "SecondRadar" }, Shown);
             Player.transform.position = current.currentVariation.Exit.position - new Vector3(0, 0, 1.5f);
             Run("wait 0.1");
-            if (room == 0)
+            if (room < 3)
             {
                 Assert.True(Shown("ContinueScreen") && !GameManager.instance.GameStarted);
                 Run("click ContinueScreen SetRoom");
@@ -113,7 +117,11 @@ public class RuleTests : GameTest
                 Assert.False(Shown("ContinueScreen"));
             }
         }
-        Assert.Equal("2/2", Text("RoomLength"));
-        Assert.Equal(9988 + levels.Campaign[3].BaseReward / 4 * 3, Account.SoftCurrency);
+        Assert.Equal("4/4", Text("RoomLength"));
+        Assert.Equal(9988 + levels.Campaign[23].BaseReward / 4 * 3, Account.SoftCurrency);
+        // the last level stays the account's level: next plays it again
+        Run("click EndScreen NextCampaign", "wait 2");
+        Assert.Equal(23, Account.CampaignLevel);
+        Assert.False(Shown("EndScreen"));
     }
 }
