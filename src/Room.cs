@@ -76,11 +76,11 @@ public class Room : MonoBehaviour {
             return;
         }
 
-        int[] percentages = new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 },
-            matchingWeaponMods = new[] { 0, 2, 4, 6, 8, 10, 12, 14, 16, 18, 20, 22, 24 };
+        int[] weaponModBuckets = new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 },
+            matchingWeaponIndexes = new[] { 0, 2, 4, 6, 8, 10, 12, 14, 16, 18, 20, 22, 24 };
 
         int maxWeaponMod = 13,
-            maxWeaponIndex = matchingWeaponMods[matchingWeaponMods.Length - 1],
+            maxWeaponIndex = matchingWeaponIndexes[matchingWeaponIndexes.Length - 1],
             SpecialRate = 5;
 
         int baseWeaponMod = EnemiesInRoom * 1,
@@ -92,19 +92,19 @@ public class Room : MonoBehaviour {
         int campaignModBonus = LevelManager.instance == null ? 1 : LevelManager.instance.campaignDifficulty,
             totalWeaponMod = Mathf.Clamp(baseWeaponMod + (specialModBonus + clusterModBonus + doubleModBonus) / maxWeaponIndex * campaignModBonus, 0, EnemiesInRoom * maxWeaponMod);
 
-        float weaponMod = (float)totalWeaponMod / (float)EnemiesInRoom,
+        float weaponMod = (float)totalWeaponMod / EnemiesInRoom,
             overflow = 0;
 
         int step = 0;
 
-        for (int i = percentages.Length - 1; i > -1; --i)
-            if (percentages[i] <= weaponMod) {
-                float delta = weaponMod - (float)percentages[i];
-                weaponMod = (float)percentages[i];
+        for (int i = weaponModBuckets.Length - 1; i > -1; --i)
+            if (weaponModBuckets[i] <= weaponMod) {
+                float delta = weaponMod - weaponModBuckets[i];
+                weaponMod = weaponModBuckets[i];
                 overflow = EnemiesInRoom * delta;
 
-                if (i + 1 < percentages.Length)
-                    step = percentages[i + 1] - percentages[i];
+                if (i + 1 < weaponModBuckets.Length)
+                    step = weaponModBuckets[i + 1] - weaponModBuckets[i];
 
                 break;
             }
@@ -129,11 +129,11 @@ public class Room : MonoBehaviour {
                 break;
         }
 
-        // Then use the retrieved percentages and the matchingWeaponMods to determine the actual weapon index based on their assigned weapon mod
+        // Then use the weaponModBuckets and the matchingWeaponIndexes to determine the actual weapon index based on their assigned weapon mod
         int[] weaponIndexes = new int[EnemiesInRoom];
         for (int i = 0; i < weaponMods.Length; ++i) {
-            int index = Array.IndexOf(percentages, weaponMods[i]);
-            weaponIndexes[i] = matchingWeaponMods[index];
+            int index = Array.IndexOf(weaponModBuckets, weaponMods[i]);
+            weaponIndexes[i] = matchingWeaponIndexes[index];
         }
 
         int highestIndex = 0;
