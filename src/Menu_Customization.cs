@@ -388,7 +388,7 @@ public class Menu_Customization : MonoBehaviour
     {
         for(int i = 0; i < TabSelections.Count; i++)
         {
-            TabSelections[i].enabled = i == active - 1 ? true : false;
+            TabSelections[i].enabled = i == active - 1;
         }
     }
     public void SelectWeapons()

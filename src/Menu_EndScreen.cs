@@ -19,7 +19,7 @@ public class Menu_EndScreen : MonoBehaviour
     {
         RoomLength.text = LevelManager.instance.roomIndex + "/" + stats.RoomLength;
         Kills.text = stats.Kills.ToString();
-        FavoriteWeapon.text = stats.favoriteWeapon.ToString();
+        FavoriteWeapon.text = stats.favoriteWeapon;
         CompletionTime.text = getTime(stats.CompletionTime);
         SpeedTargetAmount.text = getTime(stats.TargetCompletionTime);
         SpeedCompletedImage.enabled = LevelManager.instance.currentCampaignLevel.SpeedCompleted;
@@ -34,8 +34,7 @@ public class Menu_EndScreen : MonoBehaviour
         float timeInMins = Mathf.Floor(time / 60); //convert to mins
         var sb = new System.Text.StringBuilder();
         sb.AppendFormat("{0:00}:{1:00}", timeInMins, timeInSeconds);
-        string result = sb.ToString();
-        return result;
+        return sb.ToString();
     } //converts the given time into a readable format
     public void HideEndScreen()
     {

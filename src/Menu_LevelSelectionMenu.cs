@@ -35,7 +35,7 @@ public class Menu_LevelSelectionMenu : MonoBehaviour {
 	void Start () {
 		if(MM == null) { Debug.LogError("Menu Manager not assigned! | " + gameObject.name); }
 
-		ButtonList = (FindObjectsOfType(typeof(Menu_LevelSelectionButton)) as Menu_LevelSelectionButton[]).OrderBy(go => go.GetComponent<Menu_LevelSelectionButton>().CampaignNumber).ToArray();
+		ButtonList = (FindObjectsOfType(typeof(Menu_LevelSelectionButton)) as Menu_LevelSelectionButton[]).OrderBy(button => button.CampaignNumber).ToArray();
 
         SetCenter();
 
@@ -85,9 +85,6 @@ public class Menu_LevelSelectionMenu : MonoBehaviour {
         if (LevelManager.instance.Campaign[SelectedButton] != null)
         {
 
-
-            var Unlocked = 0;
-            var Stars = 0;
 
             GunsBlazingStar.GetComponent<Image>().color = new Color(0.6f, 0.6f, 0.6f);
             StealthStar.GetComponent<Image>().color = new Color(0.6f, 0.6f, 0.6f);

@@ -21,7 +21,7 @@ public class TestRoom : MonoBehaviour {
             Debug.LogError("At least set 1 spawn/exit variation");
             return;
         }
-        roomToPlay.currentVariation = (roomToPlay.Variations[0]);
+        roomToPlay.currentVariation = roomToPlay.Variations[0];
         roomToPlay.ResetRoom();
         GameManager.instance.GameStarted = true;
 

@@ -111,7 +111,7 @@ namespace UnityStandardAssets.CrossPlatformInput
             }
             // ClampMagnitude limits the offset to a circle. For example, an offset of (100, 100)
             // with range 100 becomes about (71, 71).
-            transform.position = Vector3.ClampMagnitude(new Vector3(newPos.x, newPos.y, newPos.z), MovementRange) + m_StartPos;
+            transform.position = Vector3.ClampMagnitude(newPos, MovementRange) + m_StartPos;
             UpdateVirtualAxes(transform.position);
         }
 
